@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class carPlayerContrl : MonoBehaviour {
+
+	public GameObject showGasButton;
+}
