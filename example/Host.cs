@@ -85,7 +85,7 @@ public static class Host {
 		camel = Make("camel", "Untagged", 12f, 0f, 60f).AddComponent<Animation>();
 		camel.gameObject.AddComponent<MoveCamel>();
 
-		Send("Start", null);
+		Send("Start");
 	}
 
 	static GameObject Make(string name, string tag, float x, float y, float z, GameObject parent = null, float width = 0f, float length = 0f) {
@@ -119,7 +119,7 @@ public static class Host {
 		Rigidbody body = player.GetComponent<Rigidbody>();
 		bool engineRuns = player.GetComponent<VPVehicleController>().engine.peakRpmTorque > 0f;
 		body.velocity = engineRuns ? player.transform.forward * speed : new Vector3(0f, 0f, 0f);
-		Send("FixedUpdate", null);
+		Send("FixedUpdate");
 		player.transform.position = player.transform.position + body.velocity * step;
 
 		List<Collider> colliders = GameObject.scene.Where(o => o.activeSelf).Select(o => o.GetComponent<Collider>()).Where(c => c != null).ToList();
@@ -135,7 +135,7 @@ public static class Host {
 			}
 		}
 
-		Send("Update", null);
+		Send("Update");
 		MonoBehaviour.RunDueCoroutines();
 	}
 
@@ -145,8 +145,8 @@ public static class Host {
 		return System.Math.Abs(apart.x) < reach.x && System.Math.Abs(apart.y) < reach.y && System.Math.Abs(apart.z) < reach.z;
 	}
 
-	static void Send(string message, object value) {
-		foreach (GameObject o in GameObject.scene.Where(o => o.activeSelf).ToList()) o.SendMessage(message, value);
+	static void Send(string message) {
+		foreach (GameObject o in GameObject.scene.Where(o => o.activeSelf).ToList()) o.SendMessage(message);
 	}
 
 	public static string Screen() {
