@@ -42,6 +42,7 @@ public class carControl : VehicleBehaviour {
     public UnityEngine.UI.Image fuleImage;
     private UnityEngine.UI.Text DistanceTXT;
     private int distanceQassim=430;
+    private float peakRpm, peakRpmTorque;
 	// Use this for initialization
 	void Start () {
 
@@ -58,6 +59,9 @@ public class carControl : VehicleBehaviour {
 
 		audio =aiHorn.GetComponent<AudioSource>();
         changeFastCar();
+        VPVehicleController Vp = GetComponent<VPVehicleController>();
+        peakRpm = Vp.engine.peakRpm;
+        peakRpmTorque = Vp.engine.peakRpmTorque;
         // Takes the first fuel step, so the gauge shows the level for 4 and the counter becomes 3.
         fule(false);
 
@@ -241,7 +245,7 @@ public class carControl : VehicleBehaviour {
             // Detaching stops the moving parent from carrying this car for 0.8 s, after which
             // stopAI reattaches it.
             smallCarAttachDeAttach_whenPlayerHint.gameObject.transform.parent = null;
-            StartCoroutine(stopAI());
+            StartCoroutine(stopAI(smallCarAttachDeAttach_whenPlayerHint));
 
         }
 
@@ -250,12 +254,12 @@ public class carControl : VehicleBehaviour {
 	}
 
     /// <summary>
-    /// Reattaches whichever car the field holds when the wait ends.
+    /// Reattaches the bumped car when the wait ends.
     /// </summary>
-    IEnumerator stopAI(){
+    IEnumerator stopAI(GameObject smallCar){
 
         yield return new WaitForSeconds(0.8f);
-        smallCarAttachDeAttach_whenPlayerHint.transform.parent = smallCarandTurksParentGameObject.transform;
+        smallCar.transform.parent = smallCarandTurksParentGameObject.transform;
     }
 
 	private void changePosColliderFront(float playerPosTag){
@@ -428,6 +432,9 @@ public class carControl : VehicleBehaviour {
         fullCounter = 4;
         fule(true);
         FuleOverShowPanel.SetActive(false);
+        VPVehicleController Vp = GetComponent<VPVehicleController>();
+        Vp.engine.peakRpm = peakRpm;
+        Vp.engine.peakRpmTorque = peakRpmTorque;
       }
     private void rePostionRoads(){  
 }

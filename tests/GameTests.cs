@@ -127,6 +127,9 @@ public class GameTests {
 		player.fule(false);
 		Assert.Contains("fuel 3 | fuel over hidden", Host.Command("refuel"));
 		Assert.Equal(3, player.fullCounter);
+		float atStation = Z(player.gameObject);
+		Host.Command("drive 10 1");
+		Assert.Equal(atStation + 10f, Z(player.gameObject), 1);
 	}
 
 	[Fact]
