@@ -27,12 +27,12 @@ public class carControl : VehicleBehaviour {
 	private GameObject aiHorn;
 
 	private AudioSource audio;
-    private GameObject smallCarAttachDeAttach_whenPlayerHint;
+    private GameObject smallCarHitByPlayer;
 
 	private bool aiCarMove=true;
 
-	private int counterForStaionAndOtherThing;
-    private carPlayerContrl showGasStaionButton;
+	private int roadRecycleCounter;
+    private carPlayerContrl carPlayer;
     public GameObject FuleOverShowPanel;
     /// <summary>
     /// Fuel steps left. Each call to fule shows the gauge for this value and then subtracts one.
@@ -51,7 +51,7 @@ public class carControl : VehicleBehaviour {
 		aiHorn = GameObject.FindGameObjectWithTag ("AIHorn");
         gasStaion = GameObject.FindGameObjectWithTag("Gas");
 
-        showGasStaionButton = GameObject.FindGameObjectWithTag("firstScriptInScene").GetComponent<carPlayerContrl>();
+        carPlayer = GameObject.FindGameObjectWithTag("firstScriptInScene").GetComponent<carPlayerContrl>();
 
         DistanceTXT= GameObject.FindGameObjectWithTag("Distance").GetComponent<UnityEngine.UI.Text>();
         DistanceTXT.text = distanceQassim.ToString();
@@ -103,7 +103,7 @@ public class carControl : VehicleBehaviour {
         // OnTriggerExit hides it again.
         if (other.gameObject.tag=="PlayerWantGas"){
 
-            showGasStaionButton.showGasButton.SetActive(true);
+            carPlayer.showGasButton.SetActive(true);
 
         }
 
@@ -194,7 +194,7 @@ public class carControl : VehicleBehaviour {
 				
 				// Rises on each forward recycle and falls on each backward one, so it can go
 				// negative.
-				counterForStaionAndOtherThing=counterForStaionAndOtherThing +1;
+				roadRecycleCounter=roadRecycleCounter +1;
 
                     distanceQassim=distanceQassim-1;      
                     DistanceTXT.text=distanceQassim.ToString();
@@ -214,7 +214,7 @@ public class carControl : VehicleBehaviour {
 				changePosColliderRear(pos);
 
                 // Every fifth count, the petrol station is placed 300 units ahead.
-                if(counterForStaionAndOtherThing%5==0){
+                if(roadRecycleCounter%5==0){
                     
                     Vector3 reloadGasStaion=new Vector3(0f,0f,pos+300);
                     gasStaion.transform.position=reloadGasStaion;
@@ -225,8 +225,8 @@ public class carControl : VehicleBehaviour {
 
 		if (other.gameObject.tag == "Collider2ToRePosRoad") {
                
-				counterForStaionAndOtherThing= counterForStaionAndOtherThing-1;
-				print("Distance1 = "+counterForStaionAndOtherThing);
+				roadRecycleCounter= roadRecycleCounter-1;
+				print("Distance1 = "+roadRecycleCounter);
                 fule (false);
 				Vector3 reloadFront=new Vector3 (0.1f, 0.03f, pos - 442.7f);
 				road1R.transform.position=reloadFront;
@@ -240,12 +240,12 @@ public class carControl : VehicleBehaviour {
         {
             Vector3 reloadAI = new Vector3(other.gameObject.transform.position.x + 1.5f * Time.deltaTime, 0.84f, other.gameObject.transform.position.z);
             other.gameObject.transform.position = reloadAI;
-            smallCarAttachDeAttach_whenPlayerHint = other.gameObject;
+            smallCarHitByPlayer = other.gameObject;
 
             // Detaching stops the moving parent from carrying this car for 0.8 s, after which
             // stopAI reattaches it.
-            smallCarAttachDeAttach_whenPlayerHint.gameObject.transform.parent = null;
-            StartCoroutine(stopAI(smallCarAttachDeAttach_whenPlayerHint));
+            smallCarHitByPlayer.gameObject.transform.parent = null;
+            StartCoroutine(stopAI(smallCarHitByPlayer));
 
         }
 
@@ -305,7 +305,7 @@ public class carControl : VehicleBehaviour {
 
         if (other.gameObject.tag=="PlayerWantGas"){
 
-            showGasStaionButton.showGasButton.SetActive(false);
+            carPlayer.showGasButton.SetActive(false);
 
         }
 
@@ -324,11 +324,11 @@ public class carControl : VehicleBehaviour {
 	private void changeFastCar(){
 
 		// The integer Range excludes its upper bound, so only elements 0 and 1 are ever switched.
-		int randomNumberX = Random.Range (0, 2);
+		int randomModel = Random.Range (0, 2);
 
-        fastCarArray [randomNumberX].SetActive (true);
+        fastCarArray [randomModel].SetActive (true);
 
-		if (randomNumberX == 0) {
+		if (randomModel == 0) {
 
 			fastCarArray [1].SetActive (false);
 
