@@ -125,7 +125,7 @@ public class carControl : VehicleBehaviour {
 
 			        // Adding the index spreads the cars sideways. Car 0 lands between -4 and 2.2,
 			        // car 5 between 1 and 7.2.
-			        Vector3 reloadPosSamllCar=new Vector3(randomNumberX+(float)i,0.8f,pos+randomNumz);
+			        Vector3 reloadPosSamllCar=new Vector3(randomNumberX+i,0.8f,pos+randomNumz);
 			        smallcar1[i].transform.position=reloadPosSamllCar;
 
                     }
@@ -170,7 +170,7 @@ public class carControl : VehicleBehaviour {
 
 				    // This mirrors the forward case and places the car 80 to 180 units behind the
 				    // player.
-				    Vector3 reloadPosSamllCar=new Vector3(randomNumberX+(float)i,0.8f,pos+randomNumz*-1);
+				    Vector3 reloadPosSamllCar=new Vector3(randomNumberX+i,0.8f,pos+randomNumz*-1);
 				    smallcar1[i].transform.position=reloadPosSamllCar;
                      }
                 }
@@ -205,7 +205,6 @@ public class carControl : VehicleBehaviour {
 				Vector3 reloadFront=new Vector3 (0.1f, 0.03f, pos + 442.7f);
 				road1R.transform.position=reloadFront;
 
-				Vector3 reloadRear = new Vector3 (0.1f, 0.03f, pos +768f);
 				// The triggering collider moves to the same spot as road1R, 442.7 units ahead.
 				other.gameObject.transform.position=reloadFront;
 
@@ -230,7 +229,6 @@ public class carControl : VehicleBehaviour {
                 fule (false);
 				Vector3 reloadFront=new Vector3 (0.1f, 0.03f, pos - 442.7f);
 				road1R.transform.position=reloadFront;
-				Vector3 reloadRear = new Vector3 (0.1f, 0.03f, pos - 400f);
 				other.gameObject.transform.position=reloadFront;
 				changePosColliderFront(pos);
 
@@ -354,12 +352,7 @@ public class carControl : VehicleBehaviour {
                  // show all finish fule off or fule text show over 
       
                 fuleImage.sprite =Resources.Load<Sprite>("fLow");
-                AudioSource audio3;
-                GameObject GasLow1;
-
-                GasLow1 = GameObject.FindGameObjectWithTag("Fuel_low_sound");
-                audio3 = GasLow1.GetComponent<AudioSource>();
-                audio3.Play();
+                GameObject.FindGameObjectWithTag("Fuel_low_sound").GetComponent<AudioSource>().Play();
 
             break;
             case 2:
